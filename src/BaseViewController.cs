@@ -1,5 +1,4 @@
 using UnityEngine;
-using FwToyKit;
 
 /// <summary>
 /// Base for views. Every virtual member does nothing unless overridden.

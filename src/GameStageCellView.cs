@@ -1,6 +1,4 @@
 using UnityEngine;
-using FwToyKit;
-using Sqs;
 
 public class GameStageCellView : MonoBehaviour {
 	

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Sqs;
-using FwToyKit;
 
 /// <summary>
 /// End-of-match screen. A non-null param must be a boxed bool: true for a win, false for a loss.

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Sqs;
-using FwToyKit;
 
 /// <summary>
 /// Init state: picks debug or normal mode, loads stage data, resets both scores and shows the

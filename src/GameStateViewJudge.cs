@@ -1,6 +1,4 @@
 using UnityEngine;
-using Sqs;
-using FwToyKit;
 
 /// <summary>
 /// Shown after each point. param "EnemyArea" gives the point to the player; any other string gives

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Sqs;
-using FwToyKit;
 
 /// <summary>
 /// Each frame moves the enemy racket toward balls coming at it, or back to HomePosition when none

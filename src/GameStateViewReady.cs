@@ -1,6 +1,4 @@
 using UnityEngine;
-using Sqs;
-using FwToyKit;
 
 public class GameStateViewReady : MonoBehaviour, IGameStateView {
 
@@ -10,9 +8,11 @@ public class GameStateViewReady : MonoBehaviour, IGameStateView {
 	{
 		game = SingletonMono<GameSceneController>.instance;
 
-		// Balls from the previous rally are destroyed before new ones are spawned.
+		// Balls from the previous rally are destroyed before new ones are spawned, and taken out
+		// of the grid at once, since Destroy only takes effect at the end of the frame.
 		if (game.balls != null && game.balls.Count != 0) {
 			for (int i = 0; i < game.balls.Count; i++) {
+				game.balls [i].transform.parent = null;
 				Destroy (game.balls [i]);
 			}
 		}

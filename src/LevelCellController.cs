@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sqs;
 
 
 public class LevelCellController : MonoBehaviour {

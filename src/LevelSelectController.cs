@@ -1,6 +1,4 @@
 using UnityEngine;
-using Sqs;
-using FwToyKit;
 
 public class LevelSelectController : BaseViewController {
 

@@ -4,6 +4,19 @@ using System.Collections.Generic;
 
 public class SoundManager : SingletonMono<SoundManager> {
 
+	/// <summary>
+	/// Indices into seClipArray. 1 (ball bounce), 6 (clean hit) and 8 (curve) are played by number.
+	/// </summary>
+	public enum SE {
+		NORMAL_TAP = 0,
+		ATARI = 2,
+		GETPOINT = 3,
+		GETPOINT_ENEMY = 4,
+		CLEAR = 5,
+		MISS = 7,
+		AI_STUDY = 9,
+	}
+
 	public List<AudioClip> bgmClipArray;
 	public List<AudioClip> seClipArray;
 
@@ -82,6 +95,15 @@ public class SoundManager : SingletonMono<SoundManager> {
 		sePlay.Play();
 	}
 	public void SEPlay(SEType index_)
+	{
+		if(CheckSOundFlg()==false){return;}
+
+		sePlay.clip =	seClipArray[(int)index_];
+		sePlay.loop = false;
+		sePlay.Play();
+	}
+
+	public void SEPlay(SE index_)
 	{
 		if(CheckSOundFlg()==false){return;}
 
