@@ -209,7 +209,7 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Calls a message on every script of an object, as the engine does.</summary>
-		public static void Send (GameObject go, string method, object arg) {
+		internal static void Send (GameObject go, string method, object arg) {
 			foreach (var c in go.components.ToArray ()) {
 				var b = c as MonoBehaviour;
 				if (b != null && b.awakened && !b.destroyed) {

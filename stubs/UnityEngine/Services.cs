@@ -107,11 +107,9 @@ namespace UnityEngine {
 	public class WWW {
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds (3) };
 
-		public readonly string url;
 		public byte[] bytes = new byte [0];
 
 		public WWW (string url) {
-			this.url = url;
 			try {
 				if (url.StartsWith ("jar:file://")) {
 					var parts = url.Substring ("jar:file://".Length).Split ('!');

@@ -51,11 +51,9 @@ namespace UnityEngine.SocialPlatforms.Impl {
 
 	public class LocalUser {
 		public string userName = "Player";
-		public bool authenticated { get; private set; }
 
 		public void Authenticate (Action<bool> callback) {
-			authenticated = Social.signInEnabled;
-			callback (authenticated);
+			callback (Social.signInEnabled);
 		}
 	}
 
