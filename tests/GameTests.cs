@@ -82,6 +82,22 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void StageDataDrawsEnemySpeedAndReflexesOnceUntilRedrawn () {
+		using (new Session ()) {
+			var stage = new StageData { enemy_speed_min = 1.5f, enemy_speed_max = 1.502f, enemy_reflexes_min = 0.2f, enemy_reflexes_max = 0.201f };
+			float speed = stage.enemy_speed;
+			Assert.InRange (speed, 1.5f, 1.5015f);
+			Assert.Equal (0.2f, stage.enemy_reflexes);
+			stage.enemy_speed_min = stage.enemy_reflexes_min = 3;
+			stage.enemy_speed_max = stage.enemy_reflexes_max = 3.001f;
+			Assert.Equal (speed, stage.enemy_speed);
+			stage.RandumDataUpdate ();
+			Assert.Equal (3, stage.enemy_speed);
+			Assert.Equal (3, stage.enemy_reflexes);
+		}
+	}
+
+	[Fact]
 	public void CurveThresholdsGoByHowFarTheRacketMoved () {
 		foreach (var move in new[] { "300 540/", "600 540/Curve！", "700 540/Super Curve！" }) {
 			using (var s = Open (Config.Difficulty.NOMAL, 1)) {
