@@ -78,9 +78,8 @@ namespace UnityEngine {
 		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f, 1); } }
 	}
 
-	/// <summary>One shared generator; the host may seed it for a repeatable run.</summary>
 	public static class Random {
-		public static System.Random generator = new System.Random ();
+		static readonly System.Random generator = new System.Random ();
 
 		/// <summary>max is excluded, as in the engine; an empty range gives min.</summary>
 		public static int Range (int min, int max) { return max <= min ? min : generator.Next (min, max); }
