@@ -76,9 +76,5 @@ namespace UnityEngine.SocialPlatforms.Impl {
 	}
 }
 
-namespace UnityEngine.SocialPlatforms.GameCenter {
-
-	/// <summary>Only here because RankingUtility names this namespace; nothing calls it.</summary>
-	public class GameCenterPlatform {
-	}
-}
+// RankingUtility's using needs this namespace, and an assembly keeps one only if a type is in it.
+namespace UnityEngine.SocialPlatforms.GameCenter { internal static class NamespaceMarker { } }
