@@ -36,7 +36,6 @@ namespace UnityEngine {
 	}
 
 	public class BoxCollider : Collider {
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 	}
 
@@ -88,8 +87,8 @@ namespace UnityEngine {
 		/// OnCollisionExit. A trigger sends OnTriggerEnter to its scripts when the sphere enters.</summary>
 		static void Meet (Rigidbody body, SphereCollider sphere, BoxCollider box) {
 			var p = body.transform.position;
-			var min = box.transform.position + box.center - box.size / 2;
-			var max = box.transform.position + box.center + box.size / 2;
+			var min = box.transform.position - box.size / 2;
+			var max = box.transform.position + box.size / 2;
 			var closest = new Vector3 (Mathf.Clamp (p.x, min.x, max.x), Mathf.Clamp (p.y, min.y, max.y), Mathf.Clamp (p.z, min.z, max.z));
 			bool touching = Vector3.Distance (p, closest) <= sphere.radius;
 			var key = new KeyValuePair<SphereCollider, BoxCollider> (sphere, box);
