@@ -82,6 +82,18 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void TheEnemyReturnsACleanHitTowardThePlayerAtTheMinSpeed () {
+		using (var s = Open (Config.Difficulty.NOMAL, 1)) {
+			s.Run ("click Ready Start", "touch 221 540", "wait 5.1");
+			var ball = Balls () [0].GetComponent<Rigidbody> ();
+			for (int frame = 0; frame < 60 && ball.velocity.z > 24; frame++) {
+				s.Run ("wait 0.0167");
+			}
+			Assert.Equal (-24f, ball.velocity.z, 3);
+		}
+	}
+
+	[Fact]
 	public void StageDataDrawsEnemySpeedAndReflexesOnceUntilRedrawn () {
 		using (new Session ()) {
 			var stage = new StageData { enemy_speed_min = 1.5f, enemy_speed_max = 1.502f, enemy_reflexes_min = 0.2f, enemy_reflexes_max = 0.201f };
