@@ -59,8 +59,7 @@ public class TopEffect : MonoBehaviour
 			VX *= -1;
 			ClampScreen ();
 		}
-		// The lower bounce line is min.y / 4. ClampScreen still clamps to the full min.y, so only
-		// the velocity flip acts at that line.
+		// The lower bounce line is min.y / 4; ClampScreen sets the object back on it.
 		if (Y < min.y / 4f || max.y < Y) {
 			VY *= -1;
 			ClampScreen ();
@@ -123,7 +122,7 @@ public class TopEffect : MonoBehaviour
 
 		Vector2 trans = transform.position;
 		trans.x = Mathf.Clamp (trans.x, min.x, max.x);
-		trans.y = Mathf.Clamp (trans.y, min.y, max.y);
+		trans.y = Mathf.Clamp (trans.y, min.y / 4f, max.y);
 
 		transform.position = trans;   
 	}
