@@ -14,6 +14,7 @@ public class SampleWebView : MonoBehaviour {
 		{
 			Debug.Log(string.Format("CallFromJS[{0}]", msg));
 		});
+		webViewObject.transform.parent = this.gameObject.transform;
 
 		webViewObject.LoadURL(Url);
 		// Left, top and right get 5 px, and the bottom gets a quarter of the height: 1920 px

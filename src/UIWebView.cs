@@ -21,6 +21,7 @@ public class UIWebView : MonoBehaviour
 	public virtual void Init ()
 	{
 		webViewObject = (new GameObject ("WebViewObject")).AddComponent<WebViewObject> ();
+		webViewObject.transform.parent = this.gameObject.transform;
 		webViewObject.LoadURL (url);
 		webViewObject.SetMargins (0, 0, 0, 0);
 		webViewObject.SetVisibility (true);
