@@ -157,7 +157,8 @@ public class Ball : MonoBehaviour
         if (isCleanHit)
         {
             isCleanHit = false;
-			// Sends the ball back toward the player at the min speed, so a clean hit does not carry into the next rally.
+			// Sends the ball back toward the player at the min speed, so a clean hit does not carry
+			// into the next rally.
 			this._rigidbody.velocity = new Vector3(_rigidbody.velocity.x, _rigidbody.velocity.y, this._minSpeed * (-1f));
         }
 		SingletonMono<GameSceneController>.instance.stageData.RandumDataUpdate ();
