@@ -80,7 +80,7 @@ public class Ball : MonoBehaviour
     /// <summary>
     /// クリーンヒットだったら強めに跳ね返す
     /// </summary>
-    void CleenHit( Collision collision )
+    void CleanHit( Collision collision )
     {
 		Debug.Log("== CleenHit!! ==");
 		SingletonMono<SoundManager>.instance.SEPlay(6);
@@ -115,24 +115,22 @@ public class Ball : MonoBehaviour
         var oldY = collision.transform.parent.localPosition.y;
 		//Cleanhit
 		if (collision.transform.tag == "Center") {
-			CleenHit (collision);
+			CleanHit (collision);
 		}
 
         SingletonMono<CoroutineUtil>.instance.CallWaitForSeconds(0.1f, () =>
         {
 
-            var rackletX = collision.transform.parent.localPosition.x;
-            var rackletY = collision.transform.parent.localPosition.y;
+            var racketX = collision.transform.parent.localPosition.x;
+            var racketY = collision.transform.parent.localPosition.y;
             // The curve pushes against the paddle's motion. For example, a move from x 3 to x -3
             // gives 6, which is over 5, so it counts as Super Curve.
-            var curveV = new Vector3(oldX - rackletX, oldY - rackletY, 0);
+            var curveV = new Vector3(oldX - racketX, oldY - racketY, 0);
 
             // For example, curveV (6,0,0) with ball_speed 1.5 and curve_rate 0.2 gives a force of
             // (3,0,0) on every physics step.
             _curveVector = curveV * (1 + SingletonMono<GameSceneController>.instance.stageData.ball_speed) * SingletonMono<GameSceneController>.instance.stageData.curve_rate;
 
-            const float SmallCurveLine = 2.0f;
-            const float BigCurveLine = 5.0f;
             if (Mathf.Abs(curveV.x) > BigCurveLine || Mathf.Abs(curveV.y) > BigCurveLine)
             {
                 Debug.Log("=Super Curve！=");
