@@ -64,7 +64,7 @@ public class GameStateViewEnd : MonoBehaviour, IGameStateView {
                 // The clear is recorded before the unlocks are worked out.
                 NextlevelPurge();
 
-				SingletonMono<SoundManager>.instance.SEPlay ((int)SoundManager.SE.CLEAR);
+				SingletonMono<SoundManager>.instance.SEPlay (SoundManager.SE.CLEAR);
 
 				WinGameObject.SetActive (true);
 				LoseGameObject.SetActive (false);
@@ -79,7 +79,7 @@ public class GameStateViewEnd : MonoBehaviour, IGameStateView {
 				// waitFlag stays true until GameUpdate has run for waitTime.
 				waitFlag = true;
 			} else {
-				SingletonMono<SoundManager>.instance.SEPlay ((int)SoundManager.SE.MISS);
+				SingletonMono<SoundManager>.instance.SEPlay (SoundManager.SE.MISS);
 				WinGameObject.SetActive (false);
 				LoseGameObject.SetActive (true);
                 nextButton.normalSprite = "retry_BTN";

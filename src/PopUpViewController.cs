@@ -16,7 +16,7 @@ public class PopUpViewController : BaseViewController
     public void OnCloseButton()
     {
         Debug.Log("close");
-        SoundManager.instance.SEPlay((int)SEType.xxxx);
+        SoundManager.instance.SEPlay(SEType.xxxx);
         ViewManager.instance.HideView();
     }
 }

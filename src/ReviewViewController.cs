@@ -47,7 +47,7 @@ public class ReviewViewController : BaseViewController
     public void OnCloseButton()
     {
         Debug.Log("close");
-        SoundManager.instance.SEPlay((int)SEType.xxxx);
+        SoundManager.instance.SEPlay(SEType.xxxx);
         if (finishedCallback != null)
         {
             finishedCallback();
@@ -57,7 +57,7 @@ public class ReviewViewController : BaseViewController
     public void OnNoButton()
     {
         Debug.Log("no");
-        SoundManager.instance.SEPlay((int)SEType.xxxx);
+        SoundManager.instance.SEPlay(SEType.xxxx);
         if (finishedCallback != null)
         {
             finishedCallback();

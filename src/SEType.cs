@@ -1,5 +1,5 @@
 /// <summary>
-/// Cast to int for SEPlay; xxxx is 0.
+/// SoundManager.SEPlay has an overload for it; xxxx is 0.
 /// </summary>
 public enum SEType
 {

@@ -28,7 +28,7 @@ public class ViewManager : SingletonMono<ViewManager>
         _viewContent = GameObject.FindGameObjectWithTag("ViewContent");
         // Sized to the number of ViewIndex members and indexed by their int values, so every
         // member needs a name assigned below.
-        _ViewNameList = new string[(int)System.Enum.GetValues(typeof(ViewIndex)).Length];
+        _ViewNameList = new string[System.Enum.GetValues(typeof(ViewIndex)).Length];
         _ViewNameList[(int)ViewIndex.TopView] = "TopView";
         _ViewNameList[(int)ViewIndex.StageSelectView] = "StageSelectView";
         _ViewNameList[(int)ViewIndex.LevelSelectView] = "LevelSelectView";
