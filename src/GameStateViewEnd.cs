@@ -157,7 +157,7 @@ public class GameStateViewEnd : MonoBehaviour, IGameStateView {
             int kaihotyuu = 0;
 			// Counts released stages 41 to 60; 15 or more releases stage 61. The next block does
 			// the same for 61 to 80 and stage 81.
-			for (int i = 41; i < 41 + 20; i++) {
+			for (int i = 41; i < 41 + Config.StageCount; i++) {
 				
 				if (  PPPlayerPrefs.GetStageRelease (i)) {
 					kaihotyuu++;
@@ -169,7 +169,7 @@ public class GameStateViewEnd : MonoBehaviour, IGameStateView {
 			}
 			//★SUPER--------------------------
             kaihotyuu = 0;
-			for (int i = 61; i < 61 + 20; i++) {
+			for (int i = 61; i < 61 + Config.StageCount; i++) {
 				
 				if (  PPPlayerPrefs.GetStageRelease (i)) {
 					kaihotyuu++;

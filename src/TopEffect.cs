@@ -135,7 +135,7 @@ public class TopEffect : MonoBehaviour
 	public static float CosEx (float Deg)
 	{
 		// This converts degrees to radians by multiplying by pi / 180.
-		return Mathf.Cos (0.017453293f * Deg);
+		return Mathf.Cos (Mathf.Deg2Rad * Deg);
 	}
 
 	/// <summary>
@@ -145,7 +145,7 @@ public class TopEffect : MonoBehaviour
 	/// <param name="Deg">Deg.</param>
 	public static float SinEx (float Deg)
 	{
-		return Mathf.Sin (0.017453293f * Deg);   
+		return Mathf.Sin (Mathf.Deg2Rad * Deg);   
 	}
 
 	/// <summary>

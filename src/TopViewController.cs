@@ -50,7 +50,7 @@ public class TopViewController : BaseViewController {
 
 
 	public void OnStartButtonHandler(){
-		SingletonMono<SoundManager>.instance.SEPlay(0);
+		SingletonMono<SoundManager>.instance.SEPlay(SoundManager.SE.NORMAL_TAP);
 
 		SingletonMono<ViewManager>.instance.HideView();
 		SingletonMono<ViewManager>.instance.ShowView(ViewIndex.StageSelectView);
@@ -58,21 +58,21 @@ public class TopViewController : BaseViewController {
 
 	public void OnHowtoButtonHandler(){
 		
-		SingletonMono<SoundManager>.instance.SEPlay(0);
+		SingletonMono<SoundManager>.instance.SEPlay(SoundManager.SE.NORMAL_TAP);
 
 		SingletonMono<ViewManager>.instance.ShowView(ViewIndex.Howto);
 	}
 
 
 	public void OnShareButtonHandler(){
-		SingletonMono<SoundManager>.instance.SEPlay(0);
+		SingletonMono<SoundManager>.instance.SEPlay(SoundManager.SE.NORMAL_TAP);
 
 		SNSUtil.TwitterShare();
 	}
 
 	public void OnSoundButtonHandler(){
 
-		SingletonMono<SoundManager>.instance.SEPlay(0);
+		SingletonMono<SoundManager>.instance.SEPlay(SoundManager.SE.NORMAL_TAP);
 
 		// A flag of 0 means sound off; each press writes the opposite value and matching sprite.
 		if(PlayerPrefs.GetInt(Config.KEY_SOUND_FLG) == 0){

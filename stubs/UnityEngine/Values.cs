@@ -63,6 +63,8 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float Deg2Rad = (float)(Math.PI / 180);
+
 		public static float Clamp (float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static float Sin (float f) { return (float)Math.Sin (f); }
