@@ -159,7 +159,7 @@ public class Ball : MonoBehaviour
 			// into the next rally.
 			this._rigidbody.velocity = new Vector3(_rigidbody.velocity.x, _rigidbody.velocity.y, this._minSpeed * (-1f));
         }
-		SingletonMono<GameSceneController>.instance.stageData.RandumDataUpdate ();
+		SingletonMono<GameSceneController>.instance.stageData.RandomDataUpdate ();
 	}
 
     void OnCollisionEnter(Collision collision)

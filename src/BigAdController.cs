@@ -11,7 +11,7 @@ public class BigAdController : SingletonMono<BigAdController> {
 	public Transform tx, ty, tw, th;
 	public WebViewObject webViewObject;
 
-	GameObject tapScereen;
+	GameObject tapScreen;
 	GameObject AdFance;
 
 	void Start(){
@@ -50,11 +50,11 @@ public class BigAdController : SingletonMono<BigAdController> {
 			return;
 		}
 		AdFance = NGUIRootObj.transform.FindChild ("AdFance").gameObject;
-		tapScereen = NGUIRootObj.transform.FindChild ("Ad TapScreen").gameObject;
+		tapScreen = NGUIRootObj.transform.FindChild ("Ad TapScreen").gameObject;
 
 		AdFance.SetActive (true);
 		// The tap screen sits under the ad, so touches around the ad don't reach the game.
-		tapScereen.SetActive (true);
+		tapScreen.SetActive (true);
 		webViewObject.SetVisibility (true);
 		webViewObject.LoadURL (Url);
 	}
@@ -64,10 +64,10 @@ public class BigAdController : SingletonMono<BigAdController> {
 	/// </summary>
 	public void Hide(){
 		AdFance = GameObject.Find ("NGUIRootUI").transform.FindChild ("AdFance").gameObject;
-		tapScereen = GameObject.Find ("NGUIRootUI").transform.FindChild ("Ad TapScreen").gameObject;
+		tapScreen = GameObject.Find ("NGUIRootUI").transform.FindChild ("Ad TapScreen").gameObject;
 
 		AdFance.SetActive (false);
-		tapScereen.SetActive (false);
+		tapScreen.SetActive (false);
 		webViewObject.SetVisibility (false);
 	}
 

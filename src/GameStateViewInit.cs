@@ -27,9 +27,9 @@ public class GameStateViewInit : MonoBehaviour, IGameStateView
 
 		// A "DebugData" child under the persistent pool turns on debug mode and supplies StageData
 		// from that object instead of the JSON.
-		var Debug = SingletonMono<DontLoadDestroyPool>.instance.transform.FindChild ("DebugData");
-		if (Debug != null) {
-			DebugObject = Debug.gameObject;
+		var debugData = SingletonMono<DontLoadDestroyPool>.instance.transform.FindChild ("DebugData");
+		if (debugData != null) {
+			DebugObject = debugData.gameObject;
 		}
 
         // Same global number as elsewhere: difficulty * StageCount + stage.
@@ -84,7 +84,7 @@ public class GameStateViewInit : MonoBehaviour, IGameStateView
 			// The stage JSON is keyed by the global level number as a string.
 			game.stageData.SetData (node [level.ToString()].Get<IDictionary> ());
 
-			SingletonMono<GameSceneController>.instance.stageData.RandumDataUpdate ();
+			SingletonMono<GameSceneController>.instance.stageData.RandomDataUpdate ();
         }
 		else {
 			game.stageData = DebugObject.GetComponent<StageData>();

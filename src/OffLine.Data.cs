@@ -76,7 +76,7 @@ public class StageData : DBBase
     public float enemy_speed_min{ get; set; }
     public float enemy_speed_max{ get; set; }
     /// <summary>
-    /// Drawn once and then cached until RandumDataUpdate. Zero also means "not drawn yet", so a
+    /// Drawn once and then cached until RandomDataUpdate. Zero also means "not drawn yet", so a
     /// drawn value of 0 is drawn again on the next read.
     /// </summary>
     public float enemy_speed{
@@ -112,7 +112,7 @@ public class StageData : DBBase
     /// Draws new enemy speed and reflexes together. Ball calls this each time it leaves the enemy
     /// paddle.
     /// </summary>
-    public void RandumDataUpdate()
+    public void RandomDataUpdate()
     {
         var min = (int)(enemy_speed_min * 1000);
         var max = (int)(enemy_speed_max * 1000);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class RacketController : MonoBehaviour {
 
-	private const float PlyerPositionZ = 12.0f;
+	private const float PlayerPositionZ = 12.0f;
 
 	[SerializeField]
 	private Camera 		TargetCamera;
@@ -18,11 +18,11 @@ public class RacketController : MonoBehaviour {
 
 		// With several touches, the last touch in the array sets the racket position.
 		foreach(Touch t in Input.touches){
-			Vector3 tappPos = t.position;
+			Vector3 tapPos = t.position;
 			// z is the depth in front of the camera used by ScreenToWorldPoint.
-			tappPos.z = PlyerPositionZ;
-			tappPos.y += 100;
-			PlyerRacket.transform.position = TargetCamera.ScreenToWorldPoint(tappPos);
+			tapPos.z = PlayerPositionZ;
+			tapPos.y += 100;
+			PlyerRacket.transform.position = TargetCamera.ScreenToWorldPoint(tapPos);
 		}
 	}
 }

@@ -85,10 +85,10 @@ public class TopEffect : MonoBehaviour
 	/// WorldPoint(上下右差の絶対値) = ViewPoint(上下左右) x 画面のスケール
 	/// </summary>
 	/// <returns>The world minimum.</returns>
-	public Vector2 GetWorldMin (bool noMergin = false)
+	public Vector2 GetWorldMin (bool noMargin = false)
 	{
 		Vector2 worldMin = Camera.main.ViewportToWorldPoint (Vector2.zero);
-		if (noMergin) {
+		if (noMargin) {
 			return worldMin;
 		}
 		worldMin.x += _width;
@@ -101,10 +101,10 @@ public class TopEffect : MonoBehaviour
 	/// WorldPoint(上下右差の絶対値) = ViewPoint(上下左右) x 画面のスケール
 	/// </summary>
 	/// <returns>The world max.</returns>
-	public Vector2 GetWorldMax (bool noMergin = false)
+	public Vector2 GetWorldMax (bool noMargin = false)
 	{
 		Vector2 worldMax = Camera.main.ViewportToWorldPoint (Vector2.one);
-		if (noMergin) {
+		if (noMargin) {
 			return worldMax;
 		}
 		worldMax.x -= _width;

@@ -103,7 +103,7 @@ public class GameTests {
 			stage.enemy_speed_min = stage.enemy_reflexes_min = 3;
 			stage.enemy_speed_max = stage.enemy_reflexes_max = 3.001f;
 			Assert.Equal (speed, stage.enemy_speed);
-			stage.RandumDataUpdate ();
+			stage.RandomDataUpdate ();
 			Assert.Equal (3, stage.enemy_speed);
 			Assert.Equal (3, stage.enemy_reflexes);
 		}
