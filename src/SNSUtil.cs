@@ -22,7 +22,6 @@ public class SNSUtil : SingletonMono<SNSUtil> {
         sb.Append("「PINEGPONG CURVE‐ピンポンカーブ‐」\n");
         sb.Append("#pingpongcurve http://app.example/pingpongcurve");
 
-        string iphoneIconPath = Application.persistentDataPath + "/" + "ios_icon.png";
         SocialConnector.Share(sb.ToString());
     }
 
