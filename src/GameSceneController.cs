@@ -68,7 +68,7 @@ public class GameSceneController : SingletonMono<GameSceneController> {
 	}
 
 	/// <summary>A ball in a goal area ends the rally: during Play, Judge gets the area's name.</summary>
-	public void OnGoalAreacollision (string areaName) {
+	public void OnGoalAreaCollision (string areaName) {
 		if (nowGameState == GameState.Play) {
 			SetGameState (GameState.Judge, areaName);
 		}

@@ -11,7 +11,7 @@ public class GoalArea : MonoBehaviour {
 	void OnTriggerEnter(Collider collider)
 	{
 		if (collider.gameObject.tag == "Ball") {
-			SingletonMono<GameSceneController>.instance.OnGoalAreacollision (this.gameObject.name);
+			SingletonMono<GameSceneController>.instance.OnGoalAreaCollision (this.gameObject.name);
 		}
 	}
 }
